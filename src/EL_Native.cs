@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EL_Native : EL_Singleton<EL_Native>
+{
+	protected override void Initialize()
+	{
+	}
+}
