@@ -98,9 +98,10 @@ namespace com.el.purchase
 			{
 				return false;
 			}
+			bool isPaid = sPaid.Contains( iProductID );
 			sPurchasingFrame = Time.frameCount;
-			sIsPurchase |= sPaid.Contains( iProductID );
-			UnityPlayer.UnitySendMessage( sGameObjectName, sPaid.Contains( iProductID ) ? "OnPurchaseSucceeded" : "OnPurchaseFailed", iProductID );
+			sIsPurchase |= isPaid;
+			UnityPlayer.UnitySendMessage( sGameObjectName, isPaid ? "OnPurchaseSucceeded" : "OnPurchaseFailed", iProductID );
 			return true;
 		}
 
