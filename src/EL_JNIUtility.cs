@@ -26,8 +26,7 @@ public class EL_JNIUtility
 	{
 		IntPtr ret = AndroidJNI.FindClass( iClass_FullName );
 
-		IntPtr iptr0 = IntPtr.Zero;
-		if( iptr0.Equals( ret ) )
+		if( ret == IntPtr.Zero )
 		{
 			Debug.LogError( string.Format( "Class \"{0}\" is not found." , iClass_FullName ) );
 			AndroidJNI.ExceptionClear();
