@@ -99,7 +99,7 @@ public class EL_MaterialBinder : MonoBehaviour
 
 		if( material_renderer == null )
 		{
-			return;;
+			return;
 		}
 
 		if( iIsShared )
