@@ -280,7 +280,6 @@ public class EL_InputManager : EL_Singleton<EL_InputManager>
 		}
 
 		Touch touch	= Touch.DEFAULT;
-		bool is_touch_any	= false;
 
 		for( int touch_turn = 0; touch_turn < Input.touchCount; ++touch_turn )
 		{
@@ -290,7 +289,6 @@ public class EL_InputManager : EL_Singleton<EL_InputManager>
 			touch.Position		= native_touch.position;
 			touch.DeltaPosition	= native_touch.deltaPosition;
 			UpdateTouch( touch );
-			is_touch_any			= true;
 		}
 
 		int[] removeKeys = new int[TOUCH_MAX];
