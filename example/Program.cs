@@ -27,11 +27,11 @@ public static class Program
 		var model = new GameObject( "Model" );
 		var linkerPrefab = new GameObject( "Linker" );
 		linkerPrefab.AddComponent<EL_ObjectLinker>().Object = model.transform;
-		var linker = ( GameObject )Object.Instantiate( linkerPrefab );
+		var linker = Object.Instantiate( linkerPrefab );
 		var boardPrefab = new GameObject( "Board" );
 		boardPrefab.AddComponent<Renderer>();
 		boardPrefab.AddComponent<EL_MaterialBinder>().MaterialPath = "Blank";
-		var board = ( GameObject )Object.Instantiate( boardPrefab );
+		var board = Object.Instantiate( boardPrefab );
 
 		for( int frame = 0; frame < parameters.GetInt( "frames" ); ++frame )
 		{

@@ -74,7 +74,7 @@ public class EL_ObjectLinker : MonoBehaviour
 			return null;
 		}
 
-		newObj	= ( Transform )Instantiate( Object );
+		newObj	= Instantiate( Object );
 
 		newObj.parent				= transform;
 		newObj.localPosition		= OverridePosition	? Position : Object.localPosition;

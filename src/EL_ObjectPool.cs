@@ -29,7 +29,7 @@ public class EL_ObjectPool<T_TYPE> : EL_Singleton<EL_ObjectPool<T_TYPE>>
 	/// <returns>生成したオブジェクト</returns>
 	public static GameObject Generate( GameObject iResource, Vector3 iPosition, Quaternion iRotation )
 	{
-		GameObject newObject = ( GameObject )Instantiate( iResource, iPosition, iRotation ); 
+		GameObject newObject = Instantiate( iResource, iPosition, iRotation ); 
 		newObject.transform.parent = sTransform;
 		return newObject;
 	}

@@ -20,18 +20,18 @@ namespace UnityEngine
 		/// <summary>
 		/// 複製する.
 		/// </summary>
-		public static Object Instantiate( Object iOriginal )
+		public static T Instantiate<T>( T iOriginal ) where T : Object
 		{
-			Transform original = ( iOriginal as GameObject )?.transform ?? ( ( Component )iOriginal ).transform;
+			Transform original = ( iOriginal as GameObject )?.transform ?? ( iOriginal as Component ).transform;
 			return Instantiate( iOriginal, original.localPosition, original.localRotation );
 		}
 
 		/// <summary>
 		/// 位置と回転を指定して複製する. 子を含めて複製し、複製の Awake を呼ぶ.
 		/// </summary>
-		public static Object Instantiate( Object iOriginal, Vector3 iPosition, Quaternion iRotation )
+		public static T Instantiate<T>( T iOriginal, Vector3 iPosition, Quaternion iRotation ) where T : Object
 		{
-			GameObject original = ( iOriginal as GameObject ) ?? ( ( Component )iOriginal ).gameObject;
+			GameObject original = ( iOriginal as GameObject ) ?? ( iOriginal as Component ).gameObject;
 			var behaviours = new List<MonoBehaviour>();
 			GameObject clone = original.Clone( null, behaviours );
 			clone.name = original.name + "(Clone)";
@@ -41,7 +41,7 @@ namespace UnityEngine
 			{
 				behaviour.Send( "Awake" );
 			}
-			return iOriginal is Component component ? clone.mComponents[original.mComponents.IndexOf( component )] : clone;
+			return ( T )( iOriginal is Component component ? clone.mComponents[original.mComponents.IndexOf( component )] : ( Object )clone );
 		}
 
 		/// <summary>

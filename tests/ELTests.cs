@@ -28,7 +28,7 @@ public class ELTests : System.IDisposable
 	/// </summary>
 	private T Spawn<T>( GameObject iPrefab ) where T : Component
 	{
-		var clone = ( GameObject )Object.Instantiate( iPrefab );
+		var clone = Object.Instantiate( iPrefab );
 		mObjects.Add( clone );
 		return clone.GetComponent<T>();
 	}
